@@ -1,0 +1,242 @@
+using System;
+using System.Text;
+using System.IO;
+using System.Collections.Generic;
+using LinqTools;
+namespace RalneRex
+{
+    
+    public class Compression
+    {
+        
+        private const int VERSION = 1;
+
+        private List<byte[]> _cache_keys = new List<byte[]>();
+
+        private List<int> _cache_indexes = new List<int>();
+
+        private int _cache_size;
+
+        private StringList _dict;
+
+        private System.Random _rnd = new System.Random();
+
+        public Compression(StringList dictionary)
+        {
+            _dict = dictionary;
+            // Keys are sorted so words sharing a prefix sit next to each other; the mismatch
+            // search only scans forward from the current candidate.
+            List<string> list = dictionary.strings.OrderBy((string q) => q).ToList<string>();
+            int num = 0;
+            while (num < list.Count)
+            {
+                string text = list[num];
+                byte[] bytes = Encoding.ASCII.GetBytes(text);
+                this._cache_keys.Add(bytes);
+                // Position in the unsorted asset list is kept beside each sorted key.
+                this._cache_indexes.Add(dictionary.strings.IndexOf(text));
+                num++;
+            }
+            this._cache_size = this._cache_keys.Count;
+        }
+
+        public ByteArray Compress(ByteArray data)
+        {
+            MemoryStream memoryStream = new MemoryStream();
+            BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
+            MemoryStream input = new MemoryStream(data.data);
+            BinaryReader binaryReader = new BinaryReader(input);
+            // Header is sixteen 4-byte ints, 64 bytes: the first is 1, the rest are zero.
+            binaryWriter.Write(1);
+            for (int i = 0; i < 15; i++)
+            {
+                binaryWriter.Write(0);
+            }
+            byte[] array = new byte[1024];
+            bool flag = false;
+            int num = 0;
+            int num2 = 0;
+            while (input.Position < input.Length)
+            {
+                bool flag2 = false;
+                byte b = binaryReader.ReadByte();
+                if (!flag)
+                {
+                    // A literal zero byte is escaped as 0 followed by short -1, because a bare 0
+                    // introduces a code.
+                    if (b == 0)
+                    {
+                        binaryWriter.Write((byte)0);
+                        binaryWriter.Write((short)(-1));
+                        continue;
+                    }
+                    for (int j = 0; j < this._cache_size; j++)
+                    {
+                        // A match begins on the first key whose first byte equals this byte.
+                        if (b == this._cache_keys[j][0])
+                        {
+                            flag = true;
+                            array[0] = b;
+                            num2 = j;
+                            num = 1;
+                            flag2 = true;
+                            break;
+                        }
+                    }
+                    if (!flag2)
+                    {
+                        binaryWriter.Write(b);
+                        continue;
+                    }
+                    continue;
+                }
+
+                byte[] array3 = this._cache_keys[num2];
+                array[num] = b;
+                // Match keeps going while the byte equals the next byte of the current candidate
+                // key.
+                if (b == array3[num])
+                {
+                    num++;
+                    if (num >= array3.Length)
+                    {
+                        flag = false;
+                        binaryWriter.Write((byte)0);
+                        // Emits 0 then the sorted-list index as a 16-bit value, three bytes in
+                        // all.
+                        binaryWriter.Write((short)num2);
+                    }
+                }
+                else
+                {
+                    // On mismatch, later keys are tried whose first num+1 bytes equal the buffered
+                    // bytes, so the match can move to a longer sibling.
+                    int k = num2 + 1;
+                    while (k < this._cache_size)
+                    {
+                        bool flag3 = true;
+                        array3 = this._cache_keys[k];
+                        int l = 0;
+                        while (l <= num)
+                        {
+                            if (array[l] != array3[l])
+                            {
+                                flag3 = false;
+                                break;
+                            }
+                            else
+                            {
+                                l++;
+                            }
+                        }
+                        if (flag3)
+                        {
+                            num2 = k;
+                            num++;
+                            flag2 = true;
+                            if (num >= array3.Length)
+                            {
+                                binaryWriter.Write((byte)0);
+                                binaryWriter.Write((short)num2);
+                                flag = false;
+                                break;
+                            }
+                            break;
+                        }
+                        else
+                        {
+                            k++;
+                        }
+                    }
+                    if (!flag2)
+                    {
+                        // No key fits: the buffered bytes go out as literals and matching restarts
+                        // at the next byte; the current byte is written too, not re-scanned.
+                        binaryWriter.Write(array, 0, num);
+                        if (b == 0)
+                        {
+                            binaryWriter.Write((byte)0);
+                            binaryWriter.Write((short)(-1));
+                        }
+                        else
+                        {
+                            binaryWriter.Write(b);
+                        }
+                        flag = false;
+                        continue;
+                    }
+                    continue;
+                }
+            }
+            // A match still open at end of input is flushed as plain bytes.
+            if (flag)
+            {
+                binaryWriter.Write(array, 0, num);
+            }
+            binaryWriter.Close();
+            binaryReader.Close();
+            var rr = new ByteArray() { data = memoryStream.ToArray()};
+            return rr;
+        }
+
+        /// <summary>
+        /// Expects the 64-byte header; the version value is read and the other fifteen ints are
+        /// skipped.
+        /// </summary>
+        public ByteArray Decompress(ByteArray data)
+        {
+            MemoryStream memoryStream = new MemoryStream();
+            BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
+            MemoryStream input = new MemoryStream(data.data);
+            BinaryReader binaryReader = new BinaryReader(input);
+            Dictionary<int, int> dictionary = new Dictionary<int, int>();
+            int num = binaryReader.ReadInt32();
+            for (int i = 0; i < 15; i++)
+            {
+                binaryReader.ReadInt32();
+            }
+            while (input.Position < input.Length)
+            {
+                byte b = binaryReader.ReadByte();
+                if (b != 0)
+                {
+                    binaryWriter.Write(b);
+                }
+                else
+                {
+                    // Codes index the sorted key list, so the dictionary must have the same
+                    // contents as when compressing.
+                    int num2 = (int)binaryReader.ReadInt16();
+                    if (num2 != -1)
+                    {
+                        binaryWriter.Write(this._cache_keys[num2]);
+                        // Counts how often each key is expanded, for the log at the end.
+                        if (!dictionary.ContainsKey(num2))
+                        {
+                            dictionary.Add(num2, 1);
+                        }
+                        else
+                        {
+                            Dictionary<int, int> dictionary2 = dictionary;
+                            int num3 = num2;
+                            dictionary2[num3] = dictionary2[num3] + 1;
+                        }
+                    }
+                    else
+                    {
+                        binaryWriter.Write((byte)0);
+                    }
+                }
+            }
+            binaryWriter.Close();
+            binaryReader.Close();
+            var uu = new ByteArray() { data = memoryStream.ToArray() };
+            foreach (KeyValuePair<int, int> keyValuePair in dictionary)
+            {
+                // One log line per distinct key used, as "text : count".
+                UnityEngine.Debug.Log(Encoding.ASCII.GetString(this._cache_keys[keyValuePair.Key]) + " : " + keyValuePair.Value);
+            }
+            return uu;
+        }
+    }
+}
