@@ -24,9 +24,10 @@ namespace RalneRex
         public Compression(StringList dictionary)
         {
             _dict = dictionary;
-            // Keys are sorted so words sharing a prefix sit next to each other; the mismatch
-            // search only scans forward from the current candidate.
-            List<string> list = dictionary.strings.OrderBy((string q) => q).ToList<string>();
+            // Keys are sorted ordinally, the same on every machine, so words sharing a prefix
+            // sit next to each other; the mismatch search only scans forward from the current
+            // candidate.
+            List<string> list = dictionary.strings.OrderBy((string q) => q, StringComparer.Ordinal).ToList<string>();
             int num = 0;
             while (num < list.Count)
             {
@@ -73,13 +74,20 @@ namespace RalneRex
                     for (int j = 0; j < this._cache_size; j++)
                     {
                         // A match begins on the first key whose first byte equals this byte.
-                        if (b == this._cache_keys[j][0])
+                        if (this._cache_keys[j].Length > 0 && b == this._cache_keys[j][0])
                         {
                             flag = true;
                             array[0] = b;
                             num2 = j;
                             num = 1;
                             flag2 = true;
+                            // A one-byte key is complete at once.
+                            if (num >= this._cache_keys[j].Length)
+                            {
+                                flag = false;
+                                binaryWriter.Write((byte)0);
+                                binaryWriter.Write((short)j);
+                            }
                             break;
                         }
                     }

@@ -8,9 +8,9 @@ namespace LinqTools
 {
     public static class LinqToolsExtensions
     {
-        public static IEnumerable<TSource> OrderBy<TSource, TKey>(this IEnumerable<TSource> source, Func<TSource, TKey> keySelector)
+        public static IEnumerable<TSource> OrderBy<TSource, TKey>(this IEnumerable<TSource> source, Func<TSource, TKey> keySelector, IComparer<TKey> comparer)
         {
-            return Enumerable.OrderBy(source, keySelector);
+            return Enumerable.OrderBy(source, keySelector, comparer);
         }
 
         public static List<TSource> ToList<TSource>(this IEnumerable<TSource> source)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -56,7 +57,32 @@ namespace RalneRex.Tests
             Assert.Equal(new[] { "hello : 2", "world : 1" }, log.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
         }
 
+        [Fact]
+        public void CodesAreTheSameWhateverTheCurrentCulture()
+        {
+            // Czech sorts "ch" after "h", English before it.
+            byte[] text = Encoding.ASCII.GetBytes("ch ha");
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            byte[] result;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("cs-CZ");
+                ByteArray packed = Build("ch", "ha").Compress(new ByteArray() { data = text });
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                result = Build("ch", "ha").Decompress(packed).data;
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Equal(text, result);
+        }
+
         [Theory]
+        // A one-byte key is complete at once, and an empty key never starts a match.
+        [InlineData("a", "ab", new byte[] { 0, 0, 0, (byte)'b' })]
+        [InlineData(",ab", "ab", new byte[] { 0, 1, 0 })]
         // A mismatch moves to a later key that shares the buffered prefix.
         [InlineData("abc,abd", "abd", new byte[] { 0, 1, 0 })]
         // No later key fits: the buffered bytes and the current byte go out as they are.
