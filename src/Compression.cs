@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.IO;
 using System.Collections.Generic;
-using LinqTools;
+using System.Linq;
 namespace RalneRex
 {
     
