@@ -27,16 +27,16 @@ namespace RalneRex
             // Keys are sorted ordinally, the same on every machine, so words sharing a prefix
             // sit next to each other; the mismatch search only scans forward from the current
             // candidate.
-            List<string> list = dictionary.strings.OrderBy((string q) => q, StringComparer.Ordinal).ToList<string>();
-            int num = 0;
-            while (num < list.Count)
+            List<string> sortedStrings = dictionary.strings.OrderBy((string q) => q, StringComparer.Ordinal).ToList<string>();
+            int i = 0;
+            while (i < sortedStrings.Count)
             {
-                string text = list[num];
+                string text = sortedStrings[i];
                 byte[] bytes = Encoding.ASCII.GetBytes(text);
                 this._cache_keys.Add(bytes);
                 // Position in the unsorted asset list is kept beside each sorted key.
                 this._cache_indexes.Add(dictionary.strings.IndexOf(text));
-                num++;
+                i++;
             }
             this._cache_size = this._cache_keys.Count;
         }
@@ -53,15 +53,15 @@ namespace RalneRex
             {
                 binaryWriter.Write(0);
             }
-            byte[] array = new byte[1024];
-            bool flag = false;
-            int num = 0;
-            int num2 = 0;
+            byte[] buffer = new byte[1024];
+            bool matching = false;
+            int matchLength = 0;
+            int keyIndex = 0;
             while (input.Position < input.Length)
             {
-                bool flag2 = false;
+                bool matched = false;
                 byte b = binaryReader.ReadByte();
-                if (!flag)
+                if (!matching)
                 {
                     // A literal zero byte is escaped as 0 followed by short -1, because a bare 0
                     // introduces a code.
@@ -76,22 +76,22 @@ namespace RalneRex
                         // A match begins on the first key whose first byte equals this byte.
                         if (this._cache_keys[j].Length > 0 && b == this._cache_keys[j][0])
                         {
-                            flag = true;
-                            array[0] = b;
-                            num2 = j;
-                            num = 1;
-                            flag2 = true;
+                            matching = true;
+                            buffer[0] = b;
+                            keyIndex = j;
+                            matchLength = 1;
+                            matched = true;
                             // A one-byte key is complete at once.
-                            if (num >= this._cache_keys[j].Length)
+                            if (matchLength >= this._cache_keys[j].Length)
                             {
-                                flag = false;
+                                matching = false;
                                 binaryWriter.Write((byte)0);
                                 binaryWriter.Write((short)j);
                             }
                             break;
                         }
                     }
-                    if (!flag2)
+                    if (!matched)
                     {
                         binaryWriter.Write(b);
                         continue;
@@ -99,37 +99,37 @@ namespace RalneRex
                     continue;
                 }
 
-                byte[] array3 = this._cache_keys[num2];
-                array[num] = b;
+                byte[] key = this._cache_keys[keyIndex];
+                buffer[matchLength] = b;
                 // Match keeps going while the byte equals the next byte of the current candidate
                 // key.
-                if (b == array3[num])
+                if (b == key[matchLength])
                 {
-                    num++;
-                    if (num >= array3.Length)
+                    matchLength++;
+                    if (matchLength >= key.Length)
                     {
-                        flag = false;
+                        matching = false;
                         binaryWriter.Write((byte)0);
                         // Emits 0 then the sorted-list index as a 16-bit value, three bytes in
                         // all.
-                        binaryWriter.Write((short)num2);
+                        binaryWriter.Write((short)keyIndex);
                     }
                 }
                 else
                 {
-                    // On mismatch, later keys are tried whose first num+1 bytes equal the buffered
-                    // bytes, so the match can move to a longer sibling.
-                    int k = num2 + 1;
+                    // On mismatch, later keys are tried whose first matchLength+1 bytes equal the
+                    // buffered bytes, so the match can move to a longer sibling.
+                    int k = keyIndex + 1;
                     while (k < this._cache_size)
                     {
-                        bool flag3 = true;
-                        array3 = this._cache_keys[k];
+                        bool prefixMatches = true;
+                        key = this._cache_keys[k];
                         int l = 0;
-                        while (l <= num)
+                        while (l <= matchLength)
                         {
-                            if (array[l] != array3[l])
+                            if (buffer[l] != key[l])
                             {
-                                flag3 = false;
+                                prefixMatches = false;
                                 break;
                             }
                             else
@@ -137,16 +137,16 @@ namespace RalneRex
                                 l++;
                             }
                         }
-                        if (flag3)
+                        if (prefixMatches)
                         {
-                            num2 = k;
-                            num++;
-                            flag2 = true;
-                            if (num >= array3.Length)
+                            keyIndex = k;
+                            matchLength++;
+                            matched = true;
+                            if (matchLength >= key.Length)
                             {
                                 binaryWriter.Write((byte)0);
-                                binaryWriter.Write((short)num2);
-                                flag = false;
+                                binaryWriter.Write((short)keyIndex);
+                                matching = false;
                                 break;
                             }
                             break;
@@ -156,11 +156,11 @@ namespace RalneRex
                             k++;
                         }
                     }
-                    if (!flag2)
+                    if (!matched)
                     {
                         // No key fits: the buffered bytes go out as literals and matching restarts
                         // at the next byte; the current byte is written too, not re-scanned.
-                        binaryWriter.Write(array, 0, num);
+                        binaryWriter.Write(buffer, 0, matchLength);
                         if (b == 0)
                         {
                             binaryWriter.Write((byte)0);
@@ -170,16 +170,16 @@ namespace RalneRex
                         {
                             binaryWriter.Write(b);
                         }
-                        flag = false;
+                        matching = false;
                         continue;
                     }
                     continue;
                 }
             }
             // A match still open at end of input is flushed as plain bytes.
-            if (flag)
+            if (matching)
             {
-                binaryWriter.Write(array, 0, num);
+                binaryWriter.Write(buffer, 0, matchLength);
             }
             binaryWriter.Close();
             binaryReader.Close();
@@ -197,8 +197,8 @@ namespace RalneRex
             BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
             MemoryStream input = new MemoryStream(data.data);
             BinaryReader binaryReader = new BinaryReader(input);
-            Dictionary<int, int> dictionary = new Dictionary<int, int>();
-            int num = binaryReader.ReadInt32();
+            Dictionary<int, int> useCounts = new Dictionary<int, int>();
+            int version = binaryReader.ReadInt32();
             for (int i = 0; i < 15; i++)
             {
                 binaryReader.ReadInt32();
@@ -214,19 +214,19 @@ namespace RalneRex
                 {
                     // Codes index the sorted key list, so the dictionary must have the same
                     // contents as when compressing.
-                    int num2 = (int)binaryReader.ReadInt16();
-                    if (num2 != -1)
+                    int keyIndex = (int)binaryReader.ReadInt16();
+                    if (keyIndex != -1)
                     {
-                        binaryWriter.Write(this._cache_keys[num2]);
+                        binaryWriter.Write(this._cache_keys[keyIndex]);
                         // Counts how often each key is expanded, for the log at the end.
-                        if (!dictionary.ContainsKey(num2))
+                        if (!useCounts.ContainsKey(keyIndex))
                         {
-                            dictionary.Add(num2, 1);
+                            useCounts.Add(keyIndex, 1);
                         }
                         else
                         {
-                            Dictionary<int, int> dictionary2 = dictionary;
-                            int num3 = num2;
+                            Dictionary<int, int> dictionary2 = useCounts;
+                            int num3 = keyIndex;
                             dictionary2[num3] = dictionary2[num3] + 1;
                         }
                     }
@@ -239,7 +239,7 @@ namespace RalneRex
             binaryWriter.Close();
             binaryReader.Close();
             var uu = new ByteArray() { data = memoryStream.ToArray() };
-            foreach (KeyValuePair<int, int> keyValuePair in dictionary)
+            foreach (KeyValuePair<int, int> keyValuePair in useCounts)
             {
                 // One log line per distinct key used, as "text : count".
                 UnityEngine.Debug.Log(Encoding.ASCII.GetString(this._cache_keys[keyValuePair.Key]) + " : " + keyValuePair.Value);
