@@ -47,8 +47,8 @@ namespace RalneRex
             BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
             MemoryStream input = new MemoryStream(data.data);
             BinaryReader binaryReader = new BinaryReader(input);
-            // Header is sixteen 4-byte ints, 64 bytes: the first is 1, the rest are zero.
-            binaryWriter.Write(1);
+            // Header is sixteen 4-byte ints, 64 bytes: the first is VERSION, the rest are zero.
+            binaryWriter.Write(VERSION);
             for (int i = 0; i < 15; i++)
             {
                 binaryWriter.Write(0);
@@ -183,8 +183,7 @@ namespace RalneRex
             }
             binaryWriter.Close();
             binaryReader.Close();
-            var rr = new ByteArray() { data = memoryStream.ToArray()};
-            return rr;
+            return new ByteArray() { data = memoryStream.ToArray() };
         }
 
         /// <summary>
@@ -214,7 +213,7 @@ namespace RalneRex
                 {
                     // Codes index the sorted key list, so the dictionary must have the same
                     // contents as when compressing.
-                    int keyIndex = (int)binaryReader.ReadInt16();
+                    int keyIndex = binaryReader.ReadInt16();
                     if (keyIndex != -1)
                     {
                         binaryWriter.Write(this._cache_keys[keyIndex]);
@@ -225,9 +224,7 @@ namespace RalneRex
                         }
                         else
                         {
-                            Dictionary<int, int> dictionary2 = useCounts;
-                            int num3 = keyIndex;
-                            dictionary2[num3] = dictionary2[num3] + 1;
+                            useCounts[keyIndex] = useCounts[keyIndex] + 1;
                         }
                     }
                     else
@@ -238,13 +235,12 @@ namespace RalneRex
             }
             binaryWriter.Close();
             binaryReader.Close();
-            var uu = new ByteArray() { data = memoryStream.ToArray() };
             foreach (KeyValuePair<int, int> keyValuePair in useCounts)
             {
                 // One log line per distinct key used, as "text : count".
                 UnityEngine.Debug.Log(Encoding.ASCII.GetString(this._cache_keys[keyValuePair.Key]) + " : " + keyValuePair.Value);
             }
-            return uu;
+            return new ByteArray() { data = memoryStream.ToArray() };
         }
     }
 }
